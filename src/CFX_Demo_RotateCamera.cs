@@ -12,6 +12,7 @@ public class CFX_Demo_RotateCamera : MonoBehaviour {
 
 	void Awake()
 	{
+		StartCoroutine("Inverse");
 	}
 
 	/// <summary>

@@ -380,7 +380,7 @@ public class GameManager : MonoBehaviour
 		// The cast truncates toward zero, so 125.7 s gives min 2 and sec 5.
 		int sec = (int)Level_clockTime % 60;
 		int min = (int)Level_clockTime / 60;
-		
+		this.UIController.GetComponent<UIController> ().ClockText.text = min + ":" + sec.ToString ("00");
 	}
 
 }

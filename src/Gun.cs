@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Gun : MonoBehaviour {
+
+	// Rounds in the clip.
+	public int Clip;
+}
