@@ -110,9 +110,9 @@ public class DamageManager : MonoBehaviour {
 			this.gameObject.GetComponent<Animator>().SetBool("kick",false);	
 
 		
-			// When map1Part is 3, the StairDismount ragdoll reacts to the hit instead of the
+			// In part 3 of scene 1, the StairDismount ragdoll reacts to the hit instead of the
 			// animator flags.
-			if(GameObject.Find("GameManager").GetComponent<GameManager>().map1Part == 3)
+			if(Application.loadedLevel == 1 && GameObject.Find("GameManager").GetComponent<GameManager>().map1Part == 3)
 			{
 				//Dismounting part hit and death and falls the stairs
 				
@@ -206,7 +206,7 @@ public class DamageManager : MonoBehaviour {
 				//4- Alerting
 				if (!GameObject.Find("GameManager").GetComponent<GameManager>().isEnemyAttacking)
 				{
-					if (gameObject.GetComponent<WatchedBy>().watchedByPatrol.Count == 1)
+					if (!(tempBool && transform.GetComponent<WatchedBy>().allowWatchedBy) && gameObject.GetComponent<WatchedBy>().watchedByPatrol.Count == 1)
 					{
 						if (gameObject.GetComponent<WatchedBy>().watchedByPatrol[0] == null)
 						{

@@ -41,9 +41,9 @@ public class GameManager : MonoBehaviour
 		// branches use its serialized value.
 		map1Part = PlayerPrefs.GetInt ("CurrentSceneOne", 1);
 		goa = GameObject.Find ("GAv4").GetComponent<GoogleAnalyticsV4> ();
-		// The completion and failure logs use the same "Level: " + map1Part key, so each start
-		// pairs with its outcome.
-		goa.LogScreen ("Level: " + map1Part.ToString ());
+		// Scene 2 logs its part as "2-" + map2Part. The completion and failure logs use the same
+		// key, so each start pairs with its outcome.
+		goa.LogScreen ("Level: " + (Application.loadedLevel == 2 ? "2-" + map2Part : map1Part.ToString ()));
 		
 		// Build index of the loaded scene. Each part branch places the player, sets the target
 		// count and plays the objective text.
@@ -309,7 +309,7 @@ public class GameManager : MonoBehaviour
 		// restarts by name.
 		StopCoroutine ("StartAttack");
 		yield return new WaitForSeconds(2.0f);
-		goa.LogScreen ("Level: " + map1Part.ToString () + "_Completed");
+		goa.LogScreen ("Level: " + (Application.loadedLevel == 2 ? "2-" + map2Part : map1Part.ToString ()) + "_Completed");
 		this.UIController.GetComponent<UIController> ().ShowLevelComplete ();
 	}
 
@@ -320,7 +320,7 @@ public class GameManager : MonoBehaviour
 		// The 2 s delay lets the death sound, started 1 s after Die, play before the failed
 		// screen.
 		yield return new WaitForSeconds(2.0f);
-		goa.LogScreen ("Level: " + map1Part.ToString () + "_Failed");
+		goa.LogScreen ("Level: " + (Application.loadedLevel == 2 ? "2-" + map2Part : map1Part.ToString ()) + "_Failed");
 		this.UIController.GetComponent<UIController> ().ShowLevelFailed ();
 	}
 

@@ -41,9 +41,11 @@ public class ObjectCollision : MonoBehaviour
 	public IEnumerator CheckForLeftEnemies (Collision col)
 	{
 		
-		// Waits 1 s before checking, so the ragdoll fall is seen before the outcome.
+		// Counts what is left at this knock-down, then waits 1 s, so the ragdoll fall is seen
+		// before the outcome.
+		bool noneLeft = GameObject.Find ("GameManager").GetComponent<GameManager> ().EnemiesLeft <= 0;
 		yield return new WaitForSeconds (1.0f);
-		if (GameObject.Find ("GameManager").GetComponent<GameManager> ().EnemiesLeft <= 0) {
+		if (noneLeft) {
 			GameObject.Find ("GameManager").GetComponent<GameManager> ().StartCoroutine ("LevelComplete");
 		} else {
 			// Only runs while targets remain. The hit that ends the mission goes to LevelComplete

@@ -161,6 +161,10 @@ public class GameTests
 		Rigidbody head = enemy.transform.Find ("mixamorig:Head").GetComponent<Rigidbody> ();
 		Assert.False (head.isKinematic);
 		Assert.NotEqual (default, head.velocity);
+
+		Mission (2, 3);
+		Snipe ("Enemy1");
+		Assert.True (Find<Animator> ("Enemy1").GetBool ("head"));
 	}
 
 	[Fact]
@@ -184,6 +188,7 @@ public class GameTests
 		WatchedBy seen = Find<WatchedBy> ("Enemy1");
 		seen.watchedBy = new[] { GameObject.Find ("Enemy2") };
 		seen.allowWatchedBy = true;
+		seen.watchedByPatrol.Add (null);
 		Snipe ("Enemy1");
 		Assert.True (gm.isEnemyAttacking && gm.gunShots.isPlaying);
 		Assert.Equal ("Fire", Find<Animator> ("Enemy2").playing);
