@@ -65,18 +65,18 @@ public class DamageManager : MonoBehaviour {
 	/// </summary>
 	public void AfterDead(int suffix)
 	{
-		int x = Score;
+		int points = Score;
 		if(suffix == 2)
 		{
-			x = Score * 5;
+			points = Score * 5;
 		}
-		var y = FindObjectOfType(typeof(ScoreManager)) as ScoreManager;
+		var scoreManager = FindObjectOfType(typeof(ScoreManager)) as ScoreManager;
 		
 		
 		
-		if(y)
+		if(scoreManager)
 		{
-			y.AddScore(x, distancedamage);
+			scoreManager.AddScore(points, distancedamage);
 		}
 	}
 	
@@ -186,7 +186,7 @@ public class DamageManager : MonoBehaviour {
 	
 					GameObject.Find("GameManager").GetComponent<GameManager>().StartCoroutine("LevelComplete");
 				}
-			bool tempBool = false;
+			bool watcherAlive = false;
 			
 			
 			// Destroyed watchers compare equal to null in Unity, so only watchers still alive
@@ -195,18 +195,18 @@ public class DamageManager : MonoBehaviour {
 			{
                 if (go != null)
 				{
-					tempBool = true;
+					watcherAlive = true;
                 }
             }
-            print(tempBool);
+            print(watcherAlive);
 			// An alert follows a living watcher when allowWatchedBy is set, or a single patrol
 			// entry that is not null.
-			if ((tempBool && transform.GetComponent<WatchedBy>().allowWatchedBy) || transform.GetComponent<WatchedBy>().watchedByPatrol.Count == 1)
+			if ((watcherAlive && transform.GetComponent<WatchedBy>().allowWatchedBy) || transform.GetComponent<WatchedBy>().watchedByPatrol.Count == 1)
 			{
 				//4- Alerting
 				if (!GameObject.Find("GameManager").GetComponent<GameManager>().isEnemyAttacking)
 				{
-					if (!(tempBool && transform.GetComponent<WatchedBy>().allowWatchedBy) && gameObject.GetComponent<WatchedBy>().watchedByPatrol.Count == 1)
+					if (!(watcherAlive && transform.GetComponent<WatchedBy>().allowWatchedBy) && gameObject.GetComponent<WatchedBy>().watchedByPatrol.Count == 1)
 					{
 						if (gameObject.GetComponent<WatchedBy>().watchedByPatrol[0] == null)
 						{
