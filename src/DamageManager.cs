@@ -203,7 +203,6 @@ public class DamageManager : MonoBehaviour {
 			// entry that is not null.
 			if ((watcherAlive && transform.GetComponent<WatchedBy>().allowWatchedBy) || transform.GetComponent<WatchedBy>().watchedByPatrol.Count == 1)
 			{
-				//4- Alerting
 				if (!GameObject.Find("GameManager").GetComponent<GameManager>().isEnemyAttacking)
 				{
 					if (!(watcherAlive && transform.GetComponent<WatchedBy>().allowWatchedBy) && gameObject.GetComponent<WatchedBy>().watchedByPatrol.Count == 1)

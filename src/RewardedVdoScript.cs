@@ -3,10 +3,6 @@ using SelteMex;
 
 public class RewardedVdoScript : MonoBehaviour,IuserInIcentivizedCallback
 {
-    public RewardedVdoScript()
-    {
-    }
-
 	void Start ()
 	{
 	}
